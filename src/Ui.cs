@@ -410,4 +410,151 @@ namespace PressePapiersPlus
             };
         }
     }
+
+    /// <summary>Bouton Fluent arrondi ; Primary : fond de la couleur d'accent.</summary>
+    internal class FluentButton : Control
+    {
+        public bool Primary;
+        private bool hover, pressed;
+
+        public FluentButton()
+        {
+            SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable
+                     | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            Size = new Size(Theme.S(120), Theme.S(34));
+            Cursor = Cursors.Hand;
+            TabStop = true;
+        }
+
+        /// <summary>Entrée et Espace arrivent à OnKeyDown au lieu de la navigation du dialogue.</summary>
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return keyData == Keys.Return || keyData == Keys.Space || base.IsInputKey(keyData);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            // Enter or Space on the focused button acts as a click.
+            if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Space)
+            {
+                e.Handled = true;
+                OnClick(EventArgs.Empty);
+            }
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnMouseEnter(EventArgs e) { hover = true; Invalidate(); base.OnMouseEnter(e); }
+        protected override void OnMouseLeave(EventArgs e) { hover = pressed = false; Invalidate(); base.OnMouseLeave(e); }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            pressed = e.Button == MouseButtons.Left;
+            Focus();
+            Invalidate();
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e) { pressed = false; Invalidate(); base.OnMouseUp(e); }
+        protected override void OnTextChanged(EventArgs e) { Invalidate(); base.OnTextChanged(e); }
+        protected override void OnEnabledChanged(EventArgs e) { Invalidate(); base.OnEnabledChanged(e); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Graphics g = e.Graphics;
+            g.Clear(BackColor);
+            Gfx.Hq(g);
+            RectangleF r = new RectangleF(0.5f, 0.5f, Width - 1.5f, Height - 1.5f);
+            float rad = Theme.S(4f);
+            Color tc;
+            if (Primary)
+            {
+                // Hover and press lighten the accent by letting the background show through.
+                int alpha = !Enabled ? 110 : pressed ? 200 : hover ? 230 : 255;
+                Gfx.FillRound(g, Color.FromArgb(alpha, Theme.Accent), r, rad);
+                tc = Theme.OnAccent;
+            }
+            else
+            {
+                Gfx.FillRound(g, pressed ? Theme.Background : hover ? Theme.SurfaceHover : Theme.Surface, r, rad);
+                Gfx.DrawRound(g, Theme.Border, r, rad, 1f);
+                tc = Enabled ? Theme.Text : Theme.TextTertiary;
+            }
+            using (Font fnt = Theme.UiFont(9.5f))
+            using (SolidBrush txt = new SolidBrush(tc))
+            {
+                StringFormat f = new StringFormat();
+                f.Alignment = StringAlignment.Center;
+                f.LineAlignment = StringAlignment.Center;
+                g.DrawString(Text, fnt, txt, new RectangleF(0, 0, Width, Height), f);
+            }
+        }
+    }
+
+    /// <summary>Case à cocher Fluent (contrôle propriétaire).</summary>
+    internal class FluentCheck : Control
+    {
+        private bool isChecked;
+        private bool hover;
+
+        public FluentCheck()
+        {
+            SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable
+                     | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            Size = new Size(Theme.S(240), Theme.S(34));
+            Cursor = Cursors.Hand;
+            TabStop = true;
+        }
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set { isChecked = value; Invalidate(); }
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            Focus();
+            Checked = !Checked;
+            base.OnClick(e);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Space) { Checked = !Checked; e.Handled = true; }
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnMouseEnter(EventArgs e) { hover = true; Invalidate(); base.OnMouseEnter(e); }
+        protected override void OnMouseLeave(EventArgs e) { hover = false; Invalidate(); base.OnMouseLeave(e); }
+        protected override void OnTextChanged(EventArgs e) { Invalidate(); base.OnTextChanged(e); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Graphics g = e.Graphics;
+            g.Clear(BackColor);
+            Gfx.Hq(g);
+            // A 20 px box 2 px in from the left, centred vertically, with the text 12 px after it.
+            float size = Theme.S(20f);
+            RectangleF box = new RectangleF(Theme.S(2f) + 0.5f, (Height - size) / 2f + 0.5f, size - 1f, size - 1f);
+            float rad = Theme.S(4f);
+            if (isChecked)
+            {
+                Gfx.FillRound(g, Theme.Accent, box, rad);
+                Gfx.DrawGlyph(g, "\uE73E", Theme.OnAccent, box, 9f);
+            }
+            else
+            {
+                Gfx.FillRound(g, hover ? Theme.SurfaceHover : Theme.InputBackground, box, rad);
+                Gfx.DrawRound(g, Theme.TextSecondary, box, rad, 1f);
+            }
+            float x = Theme.S(34f);
+            using (Font fnt = Theme.UiFont(9.5f))
+            using (SolidBrush txt = new SolidBrush(Theme.Text))
+            {
+                StringFormat f = new StringFormat();
+                f.LineAlignment = StringAlignment.Center;
+                g.DrawString(Text, fnt, txt, new RectangleF(x, 0, Width - x, Height), f);
+            }
+        }
+    }
 }
