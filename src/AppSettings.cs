@@ -69,10 +69,9 @@ namespace PressePapiersPlus
                 // file untouched.
                 using (FileStream fs = File.Create(tmp))
                     xs.Serialize(fs, this);
-                // File.Move does not overwrite an existing target, so the old file is removed
-                // first.
-                if (File.Exists(FilePath)) File.Delete(FilePath);
-                File.Move(tmp, FilePath);
+                // File.Replace swaps in the new file and leaves the old one if it fails.
+                if (File.Exists(FilePath)) File.Replace(tmp, FilePath, null);
+                else File.Move(tmp, FilePath);
             }
             catch { }
         }

@@ -216,6 +216,8 @@ namespace PressePapiersPlus {
                     e.SuppressKeyPress = true;
                 }
             };
+            // The window stays open while an install runs, since its end updates the controls.
+            FormClosing += delegate(object s, FormClosingEventArgs e) { if (!cancel.Enabled) e.Cancel = true; };
         }
 
         protected override void OnHandleCreated(EventArgs e) {
@@ -327,8 +329,9 @@ namespace PressePapiersPlus {
 
         private string RunElevated(string dir, InstallOptions opts) {
             try {
+                // A trailing backslash is doubled so it does not escape the closing quote.
                 ProcessStartInfo psi = new ProcessStartInfo(Application.ExecutablePath,
-                    "/auto /dossier \"" + dir + "\" /options " + (int)opts);
+                    "/auto /dossier \"" + dir + (dir.EndsWith("\\") ? "\\" : "") + "\" /options " + (int)opts);
                 psi.UseShellExecute = true;
                 psi.Verb = "runas";
                 using (Process p = Process.Start(psi)) {

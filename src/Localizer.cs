@@ -94,8 +94,7 @@ namespace PressePapiersPlus {
 
         // N caractère(s) / N ligne(s) / N px : choix du singulier ou du pluriel selon N.
         public static string Plural(int n, string frSingular, string frPlural) {
-            // The chosen form is looked up in the table, so both forms need their own entry; "{0}
-            // ligne" has no entry and stays in French for n = 1.
+            // The chosen form is looked up in the table, so both forms need their own entry.
             return string.Format(Translate(n > 1 ? frPlural : frSingular), n);
         }
 
@@ -221,6 +220,7 @@ namespace PressePapiersPlus {
             // Temps relatifs et compteurs
             A("{0} caractère", "{0} character", "{0} Zeichen", "{0} carácter");
             A("{0} caractères", "{0} characters", "{0} Zeichen", "{0} caracteres");
+            A("{0} ligne", "{0} line", "{0} Zeile", "{0} línea");
             A("{0} lignes", "{0} lines", "{0} Zeilen", "{0} líneas");
             A("{0} px", "{0} px", "{0} px", "{0} px");
             A("à l'instant", "just now", "gerade eben", "ahora mismo");

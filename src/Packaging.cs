@@ -77,8 +77,8 @@ namespace PressePapiersPlus {
                 string classic = ClassicDataDir;
                 // Nothing to copy without a previous settings file, even if other files exist.
                 if (!File.Exists(Path.Combine(classic, "reglages.xml"))) return;
-                // A failure midway leaves a partial copy without reglages.xml possibly, and errors
-                // are swallowed so startup continues.
+                // Errors are swallowed so startup continues; a copy stopped midway resumes on the
+                // next start.
                 CopyDir(classic, store);
             }
             catch { }
@@ -92,8 +92,8 @@ namespace PressePapiersPlus {
                 // Names are compared exactly for the log, so "Erreurs.log" would be copied; the
                 // .tmp test ignores case.
                 if (n.EndsWith(".tmp", StringComparison.OrdinalIgnoreCase) || n == "erreurs.log") continue;
-                // Overwrite is false: an existing file in the destination makes File.Copy throw,
-                // which stops the whole migration.
+                // A file the package already has is kept, never overwritten.
+                if (File.Exists(Path.Combine(dst, n))) continue;
                 File.Copy(f, Path.Combine(dst, n), false);
             }
             // Recursive copy; the same exclusions apply in subfolders.

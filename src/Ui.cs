@@ -118,8 +118,8 @@ namespace PressePapiersPlus
             string text = capturing ? Localizer.Translate("Appuyez sur la combinaison…") : AppSettings.FormatHotkey(Modifiers, Key);
             using (Font fnt = Theme.UiFont(9.5f))
             using (SolidBrush txt = new SolidBrush(capturing ? Theme.TextSecondary : Theme.Text))
+            using (StringFormat f = new StringFormat())
             {
-                StringFormat f = new StringFormat();
                 f.Alignment = StringAlignment.Center;
                 f.LineAlignment = StringAlignment.Center;
                 g.DrawString(text, fnt, txt, new RectangleF(0, 0, Width, Height), f);
@@ -221,8 +221,8 @@ namespace PressePapiersPlus
                     else if (i == hover)
                         Gfx.FillRound(g, Theme.SurfaceHover, seg, rad);
                     using (SolidBrush txt = new SolidBrush(tc))
+                    using (StringFormat f = new StringFormat())
                     {
-                        StringFormat f = new StringFormat();
                         f.Alignment = StringAlignment.Center;
                         f.LineAlignment = StringAlignment.Center;
                         g.DrawString(Options[i], fnt, txt, seg, f);
@@ -289,8 +289,8 @@ namespace PressePapiersPlus
             using (Font sf = Theme.UiFont(8.5f))
             using (SolidBrush tb = new SolidBrush(Theme.Text))
             using (SolidBrush sb = new SolidBrush(Theme.TextSecondary))
+            using (StringFormat f = new StringFormat())
             {
-                StringFormat f = new StringFormat();
                 f.LineAlignment = StringAlignment.Center;
                 f.Trimming = StringTrimming.EllipsisCharacter;
                 f.FormatFlags = StringFormatFlags.NoWrap;
@@ -481,8 +481,8 @@ namespace PressePapiersPlus
             }
             using (Font fnt = Theme.UiFont(9.5f))
             using (SolidBrush txt = new SolidBrush(tc))
+            using (StringFormat f = new StringFormat())
             {
-                StringFormat f = new StringFormat();
                 f.Alignment = StringAlignment.Center;
                 f.LineAlignment = StringAlignment.Center;
                 g.DrawString(Text, fnt, txt, new RectangleF(0, 0, Width, Height), f);
@@ -550,8 +550,8 @@ namespace PressePapiersPlus
             float x = Theme.S(34f);
             using (Font fnt = Theme.UiFont(9.5f))
             using (SolidBrush txt = new SolidBrush(Theme.Text))
+            using (StringFormat f = new StringFormat())
             {
-                StringFormat f = new StringFormat();
                 f.LineAlignment = StringAlignment.Center;
                 g.DrawString(Text, fnt, txt, new RectangleF(x, 0, Width - x, Height), f);
             }
