@@ -13,7 +13,7 @@ namespace PressePapiersPlus {
     internal static class Setup {
         public const string AppName = "Presse-papiers+";
         public const string ExeName = "PressePapiersPlus.exe";
-        public const string Version = "1.5.3";
+        public const string Version = AppVersion.Value;
         public const string Publisher = "Jean Martin";
 
         public const string UninstallKey = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\PressePapiersPlus";
@@ -213,7 +213,7 @@ namespace PressePapiersPlus {
         public static string Install(string dir, InstallOptions opts) {
             try {
                 Directory.CreateDirectory(dir);
-                string target = Path.Combine(dir, "PressePapiersPlus.exe");
+                string target = Path.Combine(dir, Setup.ExeName);
 
                 // Read the old location before WriteUninstallEntry below overwrites
                 // InstallLocation with the new folder; otherwise the old copy could never be found
@@ -274,7 +274,7 @@ namespace PressePapiersPlus {
                     // deleted.
                     string prev = Path.GetFullPath(previous).TrimEnd('\\');
                     if (!string.Equals(prev, Path.GetFullPath(dir).TrimEnd('\\'), StringComparison.OrdinalIgnoreCase)) {
-                        Setup.DeleteFile(Path.Combine(previous, "PressePapiersPlus.exe"));
+                        Setup.DeleteFile(Path.Combine(previous, Setup.ExeName));
                         // Non-recursive: this throws and is ignored when the folder still holds
                         // other files, so only an empty folder is removed.
                         try { Directory.Delete(previous, false); } catch { }

@@ -27,7 +27,7 @@ namespace PressePapiersPlus {
         private readonly Segmented langSel;
 
         public InstallerForm() {
-            Text = "Presse-papiers+";
+            Text = Setup.AppName;
             FormBorderStyle = FormBorderStyle.FixedSingle;
             MaximizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
@@ -63,7 +63,7 @@ namespace PressePapiersPlus {
             } catch {
             }
             Controls.Add(icon);
-            Label title = MakeLabel("Presse-papiers+", Theme.UiFontBold(17f), Theme.Text);
+            Label title = MakeLabel(Setup.AppName, Theme.UiFontBold(17f), Theme.Text);
             title.Location = new Point(pad + Theme.S(68), Theme.S(22));
             Controls.Add(title);
             sub = MakeLabel("", Theme.UiFont(9f), Theme.TextSecondary);
@@ -173,7 +173,7 @@ namespace PressePapiersPlus {
         }
 
         private void ApplyTexts() {
-            Text = Localizer.Format("Installation de {0}", "Presse-papiers+");
+            Text = Localizer.Format("Installation de {0}", Setup.AppName);
             sub.Text = Localizer.Format("Version {0}  ·  Historique du presse-papiers pour Windows 11", AppVersion.Value);
             // When the UI is not English the English word is appended so a user who cannot read
             // the current language can still find the selector.
@@ -193,7 +193,7 @@ namespace PressePapiersPlus {
             cStart.Text = Localizer.Translate("Lancer au démarrage de Windows");
             cMenu.Text = Localizer.Translate("Ajouter un raccourci dans le menu Démarrer");
             cDesktop.Text = Localizer.Translate("Ajouter un raccourci sur le Bureau");
-            cLaunch.Text = Localizer.Format("Lancer {0} à la fin de l'installation", "Presse-papiers+");
+            cLaunch.Text = Localizer.Format("Lancer {0} à la fin de l'installation", Setup.AppName);
             // Button wording follows the same four cases as the hint: install, update, reinstall,
             // downgrade.
             install.Text = !update ? Localizer.Translate("Installer")
@@ -320,7 +320,7 @@ namespace PressePapiersPlus {
             if (cLaunch.Checked) {
                 try {
                     // A launch failure is ignored so the completion screen is still shown.
-                    Process.Start(Path.Combine(dir, "PressePapiersPlus.exe"), "/demarrage /installeur");
+                    Process.Start(Path.Combine(dir, Setup.ExeName), "/demarrage /installeur");
                 } catch {
                 }
             }
@@ -363,12 +363,12 @@ namespace PressePapiersPlus {
             foreach (Control c in new Control[] { lblLang, langSel, lblDir, pathFrame, browse, hint, lblOpts, cStart, cMenu, cDesktop, cLaunch })
                 c.Visible = false;
             string msg = Localizer.Format(update ? "{0} {1} est à jour dans :" : "{0} {1} est installé dans :",
-                              "Presse-papiers+", AppVersion.Value) + "\n" + installedDir + "\n\n";
+                              Setup.AppName, AppVersion.Value) + "\n" + installedDir + "\n\n";
             msg += cLaunch.Checked ? Localizer.Translate("Il est déjà lancé : son icône se trouve près de l'horloge (flèche ^ si besoin).")
                                    : Localizer.Translate("Lancez-le depuis le menu Démarrer ou depuis le dossier d'installation.");
             // Hotkey modifier and key codes must match the ones the installed tool registers, or
             // the hint will be wrong.
-            msg += "\n" + Localizer.Format("Ouverture de l'historique : {0}.", AppSettings.FormatHotkey(6u, 86));
+            msg += "\n" + Localizer.Format("Ouverture de l'historique : {0}.", AppSettings.FormatHotkey(6u, (int)Keys.V));
             doneText.Text = msg;
             ((DonePanel)donePanel).Title = update ? Localizer.Translate("Mise à jour terminée") : Localizer.Translate("Installation terminée");
             donePanel.Visible = true;

@@ -77,12 +77,11 @@ namespace PressePapiersPlus
                 if (e.Alt) mods |= 0x0001;     // MOD_ALT
                 if (e.Shift) mods |= 0x0004;   // MOD_SHIFT
                 // la touche Windows ne passe pas par e.* : on la lit directement
-                if ((Native.GetAsyncKeyState(0x5B) & 0x8000) != 0 || (Native.GetAsyncKeyState(0x5C) & 0x8000) != 0)
+                if ((Native.GetAsyncKeyState((int)Keys.LWin) & 0x8000) != 0 || (Native.GetAsyncKeyState((int)Keys.RWin) & 0x8000) != 0)
                     mods |= 0x0008;            // MOD_WIN
 
-                // 0x70 to 0x87 are the virtual-key codes F1 to F24, the only keys accepted without
-                // a modifier.
-                bool func = (int)k >= 0x70 && (int)k <= 0x87;
+                // F1 to F24 are the only keys accepted without a modifier.
+                bool func = k >= Keys.F1 && k <= Keys.F24;
                 // Returning here leaves capturing on and raises nothing, so the user can just
                 // press another combination.
                 if (mods == 0 && !func) return; // pas de raccourci « nu » sur une touche
