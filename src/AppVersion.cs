@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 namespace PressePapiersPlus {
     internal static class AppVersion {
         /// <summary>

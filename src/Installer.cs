@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -243,7 +242,7 @@ namespace PressePapiersPlus {
                 // after the program was stopped.
                 for (int i = 0; i < 10; i++) {
                     try { File.WriteAllBytes(target, data); writeError = null; break; }
-                    catch (Exception x) { writeError = x; System.Threading.Thread.Sleep(300); }
+                    catch (Exception x) { writeError = x; Thread.Sleep(300); }
                 }
                 if (writeError != null)
                     return Localizer.Format("Impossible d'écrire {0}", target) + "\n" + writeError.Message;

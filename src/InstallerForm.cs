@@ -16,7 +16,7 @@ namespace PressePapiersPlus {
         private readonly FluentCheck cStart, cMenu, cDesktop, cLaunch;
         private readonly Label status, hint, lblDir, lblOpts;
         private readonly Panel footer;
-        private readonly Panel donePanel;
+        private readonly DonePanel donePanel;
         private readonly Label doneText;
         private readonly bool update;
         private readonly string installedVersion;
@@ -263,8 +263,7 @@ namespace PressePapiersPlus {
         }
 
         private void PickFolder() {
-            string initial = pathBox.Text.Trim();
-            string root = initial;
+            string root = pathBox.Text.Trim();
             while (!string.IsNullOrEmpty(root) && !Directory.Exists(root)) root = Path.GetDirectoryName(root);
             string chosen = FolderPicker.Pick(Handle, Localizer.Translate("Choisir le dossier d'installation"), root);
             if (chosen == null) return;
@@ -370,7 +369,7 @@ namespace PressePapiersPlus {
             // the hint will be wrong.
             msg += "\n" + Localizer.Format("Ouverture de l'historique : {0}.", AppSettings.FormatHotkey(6u, (int)Keys.V));
             doneText.Text = msg;
-            ((DonePanel)donePanel).Title = update ? Localizer.Translate("Mise à jour terminée") : Localizer.Translate("Installation terminée");
+            donePanel.Title = update ? Localizer.Translate("Mise à jour terminée") : Localizer.Translate("Installation terminée");
             donePanel.Visible = true;
             donePanel.Invalidate();
             status.Text = "";
